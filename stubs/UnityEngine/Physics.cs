@@ -77,6 +77,7 @@ public class Rigidbody : Component {
 	public bool useGravity = true;
 	public RigidbodyConstraints constraints;
 	internal Vector3 velocity;
+	internal List<Collider> touching = new();
 	public void AddForce(Vector3 force) => velocity += force * (Time.deltaTime / mass);
 }
 
@@ -112,5 +113,18 @@ public static class Physics {
 		return hit.transform;
 	}
 	public static Collider[] OverlapSphere(Vector3 position, float radius) => Colliders().Where(c => Vec.Distance(Vec.Clamp(position.N, c.min.N, c.max.N), position.N) <= radius).ToArray();
-	internal static void Step() { }
+	// Bodies (each with a collider) fall, move and land, then the collision and trigger messages.
+	internal static void Step() {
+		foreach (Rigidbody b in Object.FindObjectsOfType<Rigidbody>().Where(b => b)) {
+			Collider c = b.GetComponent<Collider>();
+			if (b.constraints != RigidbodyConstraints.FreezeAll) {
+				if (b.useGravity) b.velocity.y -= 9.81f * Time.deltaTime;
+				if (c.MoveBy(b.velocity * Time.deltaTime)) b.velocity.y = 0;
+			}
+			List<Collider> now = Solids(c).Where(c.Touches).ToList();
+			foreach (Collider o in now.Except(b.touching)) b.gameObject.Send("OnCollisionEnter", new Collision());
+			b.touching = now;
+		}
+		foreach (Collider t in Colliders()) if (t.isTrigger) foreach (Collider o in Colliders()) if (o != t && t.Touches(o)) t.gameObject.Send("OnTriggerStay", o);
+	}
 }
