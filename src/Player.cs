@@ -57,11 +57,10 @@ public class Player : MonoBehaviour {
 	}
 	
 	void EquipBazooka() {
-		GameObject bazooka = Instantiate(bazookaPrefab) as GameObject;
-		bazooka.transform.parent = hand.transform;
-		bazooka.transform.localPosition = new Vector3(0.0055f,-0.017f,0.0068f);
-		bazooka.transform.localRotation = Quaternion.Euler(new Vector3(330,-3.6f,279.9f));
-		launcher = bazooka;
+		launcher = Instantiate(bazookaPrefab) as GameObject;
+		launcher.transform.parent = hand.transform;
+		launcher.transform.localPosition = new Vector3(0.0055f,-0.017f,0.0068f);
+		launcher.transform.localRotation = Quaternion.Euler(new Vector3(330,-3.6f,279.9f));
 	}
 	
 	void UnequipBazooka() {
