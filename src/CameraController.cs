@@ -91,8 +91,8 @@ public class CameraController : MonoBehaviour {
             if (Physics.Raycast(ray, out hit, 20.0f)) {
 				// Buttons are identified by characters 5-6 of the hit name; any collider within 20
 				// units needs a name of at least 7 characters or Substring throws.
-				string l = hit.transform.name.Substring(5,2);
-		        if (l == "st") {
+				string button = hit.transform.name.Substring(5,2);
+		        if (button == "st") {
 					if (Input.GetMouseButtonDown(0)) {
 						paused = false;
 						
@@ -102,7 +102,7 @@ public class CameraController : MonoBehaviour {
 					start.SetActive(false);
 					startHover.SetActive(true);
 				}
-				if (l == "se") {
+				if (button == "se") {
 					if (Input.GetMouseButtonDown(0)) {
 						int q = QualitySettings.GetQualityLevel();
 						q++;
@@ -115,7 +115,7 @@ public class CameraController : MonoBehaviour {
 					settings.SetActive(false);
 					settingsHover.SetActive(true);
 				}
-				if (l == "ex") {
+				if (button == "ex") {
 					if (Input.GetMouseButtonDown(0)) {
 						Application.Quit();
 					}

@@ -16,14 +16,14 @@ public class Rocket : MonoBehaviour {
 	}
 	
 	void OnCollisionEnter(Collision col) {
-		Collider[] col2 = Physics.OverlapSphere(transform.position,3f);
+		Collider[] nearby = Physics.OverlapSphere(transform.position,3f);
 		// Later collisions still push and gib objects but spawn no further explosions.
 		if (!exploded) {
 			Instantiate(explosion, transform.position, Quaternion.identity);
 			exploded = true;
 		}
 		
-		foreach (Collider c in col2) {
+		foreach (Collider c in nearby) {
 			if (c.rigidbody) {
 				c.rigidbody.AddForce((c.transform.position-transform.position).normalized * 1000);
 			}
